@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Engine
 {
-	public static string scene;
+	static string scene;
 
 	static void Main(string[] args)
 	{
@@ -73,7 +73,7 @@ public static class Engine
 	}
 
 	// one frame: FixedUpdate and Update, then the scene asked for
-	public static void Frame()
+	static void Frame()
 	{
 		Time.deltaTime = 0.02f;
 		var active = SceneManager.objects.FindAll(o => o.activeSelf);
