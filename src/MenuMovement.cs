@@ -219,7 +219,7 @@ public class MenuMovement : MonoBehaviour {
 		// Reset every step so the child's rotation always follows the body's heading.
 		animation.transform.localRotation = Quaternion.identity;
 		} // if see started end
-		else// if not started
+		else if(!isDead)// if not started
 		{
             // Inside FixedUpdate, Time.deltaTime is the fixed step, so the start delay is 3
             // seconds of game time.

@@ -223,7 +223,7 @@ public class PlayerMovement : MonoBehaviour {
 		scoreBoard = GameObject.Find("Scrumptious").GetComponent<Text>();
 		scoreBoard.text = "Score:" + score + ".";
 		} // if see started end
-		else// if not started
+		else if(!isDead)// if not started
 		{
 			timeToStart -= Time.deltaTime;
 			if(timeToStart < 0)

@@ -152,7 +152,7 @@ public class JobTests
 		Assert.True(player.isDead);
 		var position = player.transform.position;
 		float timeLeft = player.timeLeft;
-		Engine.Run("1 1 5");
+		Assert.DoesNotContain("startWalk", Engine.Run("1 1 5"));
 		Assert.Equal(0, player.speed);
 		Assert.Equal(position, player.transform.position);
 		Assert.Equal(timeLeft, player.timeLeft);
@@ -188,7 +188,7 @@ public class JobTests
 		Assert.Same(walker, GameObject.Find("Walker").GetComponent<MenuMovement>());
 		Assert.Contains("turtle", Engine.Run("enter Obstacle"));
 		float angle = walker.angle;
-		Engine.Run("1 0 5");
+		Assert.DoesNotContain("startWalk", Engine.Run("1 0 5"));
 		Assert.True(walker.isDead);
 		Assert.Equal(0, walker.speed);
 		Assert.Equal(angle, walker.angle);
