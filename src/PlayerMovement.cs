@@ -216,8 +216,7 @@ public class PlayerMovement : MonoBehaviour {
 			isDead = true;
 		}
 		// For example, 12.346 shows as "Time: 12.35 sec.".
-		string minutes = string.Format("Time: {0:0.00} sec.", timeLeft);
-		timer.text = minutes;
+		timer.text = string.Format("Time: {0:0.00} sec.", timeLeft);
 
 		// show score
 		scoreBoard = GameObject.Find("Scrumptious").GetComponent<Text>();
