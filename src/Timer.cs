@@ -19,10 +19,10 @@ public class Timer : MonoBehaviour {
 		timerText.text = ":" + countdownTimer;
 
 		if (countdownTimer <= 10) {
-			tenSec.gameObject.SetActive(true);
+			tenSec.SetActive(true);
 		}
 		if (countdownTimer <= 5) {
-			fiveSec.gameObject.SetActive(true);
+			fiveSec.SetActive(true);
 		}
 	}
 }

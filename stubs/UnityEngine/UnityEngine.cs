@@ -73,8 +73,6 @@ namespace UnityEngine
 			SceneManager.objects.Add(this);
 		}
 
-		public GameObject gameObject => this;
-
 		public void SetActive(bool value) => activeSelf = value;
 
 		public T AddComponent<T>() where T : Component, new()
